@@ -1,0 +1,29 @@
+using System;
+using UpdateGame;
+using Microsoft.Win32;
+
+namespace UpdateTranslationMGT2
+{
+    class Program
+    {
+        public static string GetVersionDLL()
+        {
+            return Update.GetVersionDLL();
+        }
+
+        public static void Start(string args, string versionApp, string nameApp)
+        {
+            try
+            {
+                Update.SetVersionApp(versionApp);
+                Update.SetNameApp(nameApp);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+
+            Checker.Start(args);
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Reflection;
+using System.Diagnostics;
+
+namespace UpdateTranslationMGT2
+{
+    class PreLaunch
+    {
+        private static string versionDLLServer;
+        private static FileVersionInfo versionDLLClient;
+
+        static void UpdateDLL()
+        {
+            File.Delete("UpdateGame.dll");
+
+            WebClient client = new WebClient();
+            client.DownloadFile("https://github.com/Quadeto/UpdateMDG2/blob/1111521964/UpdateGame.dll?raw=true", "UpdateGame.dll");
+        }
+
+        [STAThread]
+        static void Main(string[] args)
+        {
+
+            if (File.Exists("UpdateDLL.exe"))
+                File.Delete("UpdateDLL.exe");
+
+            string[] list;
+            var client = new WebClient();
+            list = client.DownloadString("https://raw.githubusercontent.com/Quadeto/UpdateMDG2/1111521964/LastUpdate").Split('\n');
+
+            Console.WriteLine("Проверяю обновление DLL");
+
+            string versionApp;
+            string nameApp;
+            versionApp = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            nameApp = Assembly.GetExecutingAssembly().GetName().Name;
+
+            StreamReader reader;
+
+            try
+            {
+                reader = new StreamReader("UpdateGame.dll");
+                reader.Close();
+            }
+            catch (Exception)
+            {
+                Console.WriteLine("Скачиваю DLL");
+
+                UpdateDLL();
+                Program.Start(list[1], versionApp, nameApp);
+                return;
+            }
+
+            try
+            {
+                versionDLLClient = FileVersionInfo.GetVersionInfo(Path.Combine(Environment.CurrentDirectory, "UpdateGame.dll"));
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+
+            versionDLLServer = list[1];
+
+            Console.WriteLine($"Версия DLL на сервере: {versionDLLServer}\nКлиентская версия DLL: {versionDLLClient.FileVersion}");
+
+            switch (versionDLLServer.CompareTo(versionDLLClient.FileVersion))
+            {
+                case 1:
+                    Console.WriteLine("Обновляю DLL");
+                    Console.WriteLine("DLL обновлен");
+                    break;
+            }
+
+            Program.Start(versionDLLServer, versionApp, nameApp);
+        }
+    }
+}
