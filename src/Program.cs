@@ -10,13 +10,14 @@ namespace UpdateTranslationMGT2
     {
         private static string versionDLLServer;
         private static FileVersionInfo versionDLLClient;
+        private static string server = Environment.GetEnvironmentVariable("UPDATE_SERVER");
 
         static void UpdateDLL()
         {
             File.Delete("UpdateGame.dll");
 
             WebClient client = new WebClient();
-            client.DownloadFile("https://github.com/Quadeto/UpdateMDG2/blob/1111521964/UpdateGame.dll?raw=true", "UpdateGame.dll");
+            client.DownloadFile(server == null ? "https://github.com/Quadeto/UpdateMDG2/blob/1111521964/UpdateGame.dll?raw=true" : server + "/UpdateGame.dll", "UpdateGame.dll");
         }
 
         [STAThread]
@@ -28,7 +29,7 @@ namespace UpdateTranslationMGT2
 
             string[] list;
             var client = new WebClient();
-            list = client.DownloadString("https://raw.githubusercontent.com/Quadeto/UpdateMDG2/1111521964/LastUpdate").Split('\n');
+            list = client.DownloadString(server == null ? "https://raw.githubusercontent.com/Quadeto/UpdateMDG2/1111521964/LastUpdate" : server + "/LastUpdate").Split('\n');
 
             Console.WriteLine("Проверяю обновление DLL");
 
@@ -70,6 +71,7 @@ namespace UpdateTranslationMGT2
             {
                 case 1:
                     Console.WriteLine("Обновляю DLL");
+                    UpdateDLL();
                     Console.WriteLine("DLL обновлен");
                     break;
             }
