@@ -29,7 +29,7 @@ namespace UpdateTranslationMGT2
 
             string[] list;
             var client = new WebClient();
-            list = client.DownloadString(server == null ? "https://raw.githubusercontent.com/Quadeto/UpdateMDG2/1111521964/LastUpdate" : server + "/LastUpdate").Split('\n');
+            list = client.DownloadString(server == null ? "https://raw.githubusercontent.com/Quadeto/UpdateMDG2/1111521964/LastUpdate" : server + "/LastUpdate").Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 
             Console.WriteLine("Проверяю обновление DLL");
 
@@ -67,7 +67,7 @@ namespace UpdateTranslationMGT2
 
             Console.WriteLine($"Версия DLL на сервере: {versionDLLServer}\nКлиентская версия DLL: {versionDLLClient.FileVersion}");
 
-            switch (versionDLLServer.CompareTo(versionDLLClient.FileVersion))
+            switch (new Version(versionDLLServer).CompareTo(new Version(versionDLLClient.FileVersion)))
             {
                 case 1:
                     Console.WriteLine("Обновляю DLL");
