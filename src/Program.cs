@@ -1,6 +1,5 @@
 using System;
 using UpdateGame;
-using Microsoft.Win32;
 
 namespace UpdateTranslationMGT2
 {
