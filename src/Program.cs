@@ -10,7 +10,7 @@ namespace UpdateTranslationMGT2
             return Update.GetVersionDLL();
         }
 
-        public static void Start(string args, string versionApp, string nameApp)
+        public static void Start(string versionDLLServer, string versionApp, string nameApp)
         {
             try
             {
@@ -22,7 +22,7 @@ namespace UpdateTranslationMGT2
                 Console.WriteLine(ex.Message);
             }
 
-            Checker.Start(args);
+            Checker.Start(versionDLLServer);
         }
     }
 }
